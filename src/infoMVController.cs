@@ -240,7 +240,7 @@ public class infoMVController : IBaseMVController
 			_msSceneController.AddFavoriteToCurrentNode(_infoNode);
 
 			// Rows with visual style NONE are added to favourites without showing the confirm bar.
-			if (_infoGfx.item.eVisualStyle != EVisualStyle.NONE)
+			if (_infoGfx.item.eVisualStyle != syvelinGui3dItem.EVisualStyle.NONE)
 			{
 				_infoGfx.baseItemRow.isConfirmActionBarVisible = true;
 			}

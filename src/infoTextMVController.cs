@@ -285,7 +285,7 @@ public class infoTextMVController : IBaseMVController
 			_msSceneController.AddFavoriteToCurrentNode(_infoTextNode);
 
 			// Rows with visual style NONE are added to favourites without showing the confirm bar.
-			if (_infoTextGfx.item.eVisualStyle != EVisualStyle.NONE)
+			if (_infoTextGfx.item.eVisualStyle != syvelinGui3dItem.EVisualStyle.NONE)
 			{
 				_infoTextGfx.baseItemRow.isConfirmActionBarVisible = true;
 			}
