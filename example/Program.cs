@@ -52,6 +52,20 @@ static class Program
         Console.WriteLine("  saved: " + scene.children[4].name + " = " + ((Irrigation)scene.children[4]).value);
         eve.Answer();
 
+        MapTemplate map = (MapTemplate)scene.children[6];
+        _view.Rows.OfType<syvelinIGui3dEveRowProController>().First(x => x.text.text == map.name).item.Tap();
+        print("The map's row is tapped");
+        syvelinGui3dEveRowSwitchProController lampRow = row<syvelinGui3dEveMapTemplateProController>().items.OfType<syvelinGui3dEveRowSwitchProController>().First();
+        lampRow.Toggle();
+        Console.WriteLine("The hall lamp is switched on the map: sent " + ((Switch)map.Components[0]).value + ", waiting " + map.Components[0].isWaitingResponse);
+        eve.Answer();
+        print("The server answers");
+        row<syvelinGui3dEveMapTemplateProController>().TapClose();
+        print("The map is closed");
+        map.ShowComponent.SetValue(1, EChanger.UI);
+        print("The server asks to show the map");
+        row<syvelinGui3dEveMapTemplateProController>().TapClose();
+
         msUtility.editMode = EEditMode.Timer;
         print("Timer mode");
         msUtility.editMode = EEditMode.Favorites;
@@ -100,6 +114,27 @@ static class Program
         scene.AddChild(irrigation);
 
         scene.AddChild(new Favorite { reference = "favourites", name = "Favourites" });
+
+        MapTemplate map = new MapTemplate { reference = "groundFloor", name = "Ground floor", ShowComponent = new Pulse { reference = "showGroundFloor" } };
+        map.icons.Add(icon("ground_floor"));
+        map.ContainerSize.w = 8;
+        map.ContainerSize.h = 6;
+        Switch lamp = new Switch { reference = "lamp", name = "Hall lamp" };
+        lamp.icons.Add(icon("lamp_on"));
+        lamp.icons.Add(icon("lamp_off"));
+        lamp.position.x = 2;
+        lamp.position.y = 1;
+        map.AddComponent(lamp);
+        Shutter shutter = new Shutter { reference = "shutter", name = "Kitchen shutter", value = EShutterValue.Open };
+        shutter.icons.Add(icon("shutter_open"));
+        shutter.icons.Add(icon("shutter_stop"));
+        shutter.icons.Add(icon("shutter_close"));
+        map.AddComponent(shutter);
+        Info power = new Info { reference = "power", name = "Power", value = "1250" };
+        power.TextFormat.Add(new TextFormatEntry { key = "suffix", value = " W" });
+        power.icons.Add(icon("power"));
+        map.AddComponent(power);
+        scene.AddChild(map);
         return scene;
     }
 
@@ -140,6 +175,12 @@ static class Program
                 return r.item.gameObject.name + ": streams " + stream.url + " (" + stream.format + ")" + (r.isTimerMode ? " [timer]" : "");
             case syvelinGui3dEveIrrigationRowProController r:
                 return r.text.text + ": pop-up " + (r.isPopUpOpen ? "open, programs: " + string.Join(", ", r.garderRows.Select(x => "zone " + x.selectedZone + (x.manualState ? " on" : " off"))) : "closed") + flags(r);
+            case syvelinGui3dEveMapTemplateProController r:
+                return "map " + r.item.gameObject.name + ": " + (r.item.gameObject.activeSelf ? "open, " + string.Join(", ", r.items.Select(describe)) : "closed");
+            case syvelinGui3dEveRowSwitchProController r:
+                return r.text.text + ": " + (r.isOn ? "on" : "off");
+            case syvelinGui3dEveRowShutterProController r:
+                return r.text.text + ": " + r.state;
             case syvelinIGui3dEveRowProController r:
                 return r.text.text;
         }

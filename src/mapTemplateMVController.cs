@@ -82,6 +82,7 @@ class mapTemplateMVController : IBaseMVController
                 sender.item.gameObject.SetActive(false);  
                              
             };
+            _baseGfx.onClickComponentCallback += onBuildOptions;
 
 	        // ShowComponent is optional; without it the panel can only be opened through
 	        // onOpenSelected.
@@ -1062,9 +1063,9 @@ class mapTemplateMVController : IBaseMVController
                         tunerMVController tunerMVC = new tunerMVController(tuner, _eve, tunerController);
                         mvcList.Add(tunerMVC);
 
-                        // The value is set after the tunerMVController has been constructed and
-                        // added to mvcList.
-                        tunerController.SetValue(20);
+                        // The row shows the tuner node's own value, set after the tunerMVController
+                        // has been constructed and added to mvcList.
+                        tunerController.SetValue(tuner.value);
                         baseGfx = tunerController;
                     }
                     catch (Exception e)

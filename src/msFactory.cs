@@ -57,4 +57,74 @@ public static class msFactory
     {
         return new syvelinGui3dEveIrrigationRowProController(new GameObject(name));
     }
+
+    public static syvelinIGui3dEveMapTemplateProController CreateMapTemplate(string name)
+    {
+        return new syvelinGui3dEveMapTemplateProController(new GameObject(name));
+    }
+
+    public static syvelinIGui3dEveRowDropDownProController CreateDropDown(string name)
+    {
+        return new GameObject(name).AddComponent<syvelinGui3dEveRowDropDownPro>().syvelinController;
+    }
+
+    public static syvelinIGui3dEveRowBrowserProController CreateBrowser(string name)
+    {
+        return new GameObject(name).AddComponent<syvelinGui3dEveRowBrowserPro>().syvelinController;
+    }
+
+    public static syvelinIGui3dEveRowLockProController CreateLock(string name)
+    {
+        return new syvelinGui3dEveRowLockProController(new GameObject(name));
+    }
+
+    public static syvelinIGui3dEveRowPulseProController CreatePulse(string name)
+    {
+        return new syvelinGui3dEveRowPulseProController(new GameObject(name));
+    }
+
+    public static syvelinIGui3dEveRowScenarioProController CreateScenario(string name)
+    {
+        return new syvelinGui3dEveRowScenarioProController(new GameObject(name));
+    }
+
+    public static syvelinIGui3dEveRowRemoteScenarioProController CreateRemoteScenario(string name)
+    {
+        return new syvelinGui3dEveRowRemoteScenarioProController(new GameObject(name));
+    }
+
+    public static syvelinIGui3dEveRowSeekerProController CreateSeeker(string name)
+    {
+        return new syvelinGui3dEveRowSeekerProController(new GameObject(name));
+    }
+
+    public static syvelinIGui3dEveRowShutterProController CreateShutter(string name)
+    {
+        return new syvelinGui3dEveRowShutterProController(new GameObject(name));
+    }
+
+    public static syvelinIGui3dEveRowSliderProController CreateSlider(string name)
+    {
+        return new syvelinGui3dEveRowSliderProController(new GameObject(name));
+    }
+
+    public static syvelinIGui3dEveRowSwitchProController CreateSwitch(string name)
+    {
+        return new syvelinGui3dEveRowSwitchProController(new GameObject(name));
+    }
+
+    public static syvelinIGui3dEveRowTunerProController CreateTuner(string name, float min, float max, float step, int digits, string suffix)
+    {
+        return new syvelinGui3dEveRowTunerProController(new GameObject(name), min, max, step, digits, suffix);
+    }
+
+    public static syvelinIGui3dEveRowRGBProController CreateRGBRow(string name)
+    {
+        return new syvelinGui3dEveRowRGBProController(new GameObject(name));
+    }
+
+    public static syvelinIGui3dEveRowWidgetDimmerProController CreateRowWidgetDimmer(string name)
+    {
+        return new syvelinGui3dEveRowWidgetDimmerProController(new GameObject(name));
+    }
 }

@@ -142,6 +142,16 @@ public class msSceneController : MonoBehaviour
                 show(row, new irrigationMVController(node, _eve, row, this));
                 break;
             }
+            case MapTemplate node:
+            {
+                syvelinIGui3dEveMapTemplateProController panel = msFactory.CreateMapTemplate(node.name);
+                show(panel, new mapTemplateMVController(node, _eve, panel, _resources, this));
+                // The map template's own row: a tap on it opens the panel.
+                syvelinIGui3dEveRowProController row = msFactory.CreateRow(node.name);
+                row.onClickedCallback += delegate { node.OpenSelected(); };
+                show(row, new unknownMVController(node, _eve, row));
+                break;
+            }
             default:
             {
                 syvelinIGui3dEveRowProController row = msFactory.CreateRow(child.name);

@@ -170,7 +170,8 @@ public interface syvelinIGui3dMeshText
     void Update();
 }
 
-public class syvelinGui3dMeshText : syvelinIGui3dMeshText
+// A text mesh is a component of the GameObject that shows it.
+public class syvelinGui3dMeshText : MonoBehaviour, syvelinIGui3dMeshText
 {
     public string text { get; set; } = "";
     public TextAnchor anchor { get; set; }
@@ -194,14 +195,16 @@ public class syvelinGui3dButtonProController : syvelinIGui3dButtonProController
     public enum EGfxState { Normal, Pressed }
 
     readonly syvelinGui3dItem _item;
+    readonly syvelinGui3dMeshText _text;
     public syvelinIGui3dItem item { get { return _item; } }
-    public syvelinIGui3dMeshText text { get; } = new syvelinGui3dMeshText();
+    public syvelinIGui3dMeshText text { get { return _text; } }
     public Action<syvelinIGui3dButtonProController, EGfxState> onGfxStateCallback { get; set; }
     public Action<syvelinIGui3dButtonProController> onClickedCallback { get; set; }
 
     public syvelinGui3dButtonProController(GameObject gameObject)
     {
         _item = gameObject.AddComponent<syvelinGui3dItem>();
+        _text = gameObject.AddComponent<syvelinGui3dMeshText>();
         _item.onTapCallback += () =>
         {
             if (onGfxStateCallback != null) onGfxStateCallback(this, EGfxState.Pressed);
@@ -231,8 +234,9 @@ public interface syvelinIGui3dEveRowProController : syvelinIGui3dBaseController
 public class syvelinGui3dEveRowProController : syvelinIGui3dEveRowProController
 {
     syvelinGui3dItem _item;
+    syvelinGui3dMeshText _text;
     public syvelinIGui3dItem item { get { return _item; } }
-    public syvelinIGui3dMeshText text { get; } = new syvelinGui3dMeshText();
+    public syvelinIGui3dMeshText text { get { return _text; } }
     public bool isFeedbackBarVisible { get; set; }
     public bool isArrowSubMenuVisible { get; set; }
     public bool isConfirmActionBarVisible { get; set; }
@@ -245,10 +249,11 @@ public class syvelinGui3dEveRowProController : syvelinIGui3dEveRowProController
     public float overflowScale { get; set; } = 1;
     public syvelinGui3dEveRowProEvent onClickedCallback { get; set; }
 
-    // The row's item lives on the behaviour's GameObject.
+    // The row's item and label live on the behaviour's GameObject.
     public void onAwake(MonoBehaviour behaviour)
     {
         _item = behaviour.gameObject.GetComponent<syvelinGui3dItem>() ?? behaviour.gameObject.AddComponent<syvelinGui3dItem>();
+        _text = behaviour.gameObject.AddComponent<syvelinGui3dMeshText>();
         _item.onTapCallback += () =>
         {
             if (!IsDisable && onClickedCallback != null) onClickedCallback(this);

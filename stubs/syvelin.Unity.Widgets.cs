@@ -321,3 +321,57 @@ public class syvelinGui3dEveErrorRowProController : syvelinIGui3dBaseController
         _item.mesh.Update();
     }
 }
+
+public interface syvelinIGui3dEveMapTemplateProController : syvelinIGui3dBaseController
+{
+    Vector2 CanvasSize { get; set; }
+    Vector2 CanvasPosition { get; set; }
+    Action<syvelinIGui3dEveMapTemplateProController> onCloseClicked { get; set; }
+    syvelinGui3dEveRowChildComponentProEvent onClickComponentCallback { get; set; }
+    void addItemToList(syvelinIGui3dBaseController controller, Vector2 position, Vector2 size);
+}
+
+// A panel that shows a map: each row placed on it at a position and size of its own.
+public class syvelinGui3dEveMapTemplateProController : syvelinIGui3dEveMapTemplateProController
+{
+    readonly syvelinGui3dItem _item;
+    public syvelinIGui3dItem item { get { return _item; } }
+    public Vector2 CanvasSize { get; set; }
+    public Vector2 CanvasPosition { get; set; }
+    public readonly List<syvelinIGui3dBaseController> items = new List<syvelinIGui3dBaseController>();
+    public Action<syvelinIGui3dEveMapTemplateProController> onCloseClicked { get; set; }
+    public syvelinGui3dEveRowChildComponentProEvent onClickComponentCallback { get; set; }
+
+    public syvelinGui3dEveMapTemplateProController(GameObject gameObject)
+    {
+        _item = gameObject.AddComponent<syvelinGui3dItem>();
+        _item.onTapCallback += () =>
+        {
+            if (onClickComponentCallback != null) onClickComponentCallback();
+        };
+    }
+
+    // The panel holds rows only; an empty place is left out.
+    public void addItemToList(syvelinIGui3dBaseController controller, Vector2 position, Vector2 size)
+    {
+        if (controller == null)
+        {
+            return;
+        }
+        controller.item.transform.parent = _item.transform;
+        controller.item.transform.localPosition = position;
+        controller.item.size = size;
+        items.Add(controller);
+    }
+
+    // The user's tap on the panel's close button.
+    public void TapClose()
+    {
+        if (_item.gameObject.activeInHierarchy && onCloseClicked != null) onCloseClicked(this);
+    }
+
+    public void Update()
+    {
+        _item.mesh.Update();
+    }
+}
