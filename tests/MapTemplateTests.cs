@@ -184,7 +184,7 @@ public class MapTemplateTests
         row<syvelinGui3dEveRowPulseProController>(view).Press();
         row<syvelinGui3dEveRowScenarioProController>(view).Press();
         row<syvelinGui3dEveRowRemoteScenarioProController>(view).Press();
-        row<syvelinGui3dEveRowShutterProController>(view).Press(EShutterState.center);
+        row<syvelinGui3dEveRowShutterProController>(view).Press(EShutterState.left);
         row<syvelinGui3dEveRowSliderProController>(view).Change(75);
         row<syvelinGui3dEveRowTunerProController>(view, 0).Change(99);
         row<syvelinGui3dEveRowTunerProController>(view, 1).Change(23);
@@ -202,7 +202,7 @@ public class MapTemplateTests
         Assert.Equal(1, ((Pulse)node.Components[2]).value);
         Assert.Equal(1, ((Scenario)node.Components[3]).value);
         Assert.Equal(1, ((RemoteScenario)node.Components[4]).value);
-        Assert.Equal(EShutterValue.Stop, ((Shutter)node.Components[5]).value);
+        Assert.Equal(EShutterValue.Close, ((Shutter)node.Components[5]).value);
         Assert.Equal(75, ((Slider)node.Components[6]).value);
         Assert.Equal(30, ((Tuner)node.Components[7]).value);
         Assert.Equal(23, ((Thermostat)node.Components[8]).value);
