@@ -7,15 +7,11 @@ using syvelin.Eden.SceneGraph;
 /// </summary>
 public class editUIMVController
 {
-    Base _node;
     syvelinIGui3dEvePopUpProController _popupGfx;
     public Action<editUIMVController> onRemoveClicked;
-    public Base node { get { return _node; } }
-    public syvelinIGui3dEvePopUpProController PopupGfx { get { return _popupGfx; } }
 
     public editUIMVController(Base node, syvelinIGui3dBaseController gfx, bool canRemove)
     {
-        _node = node;
         _popupGfx = msFactory.CreatePopUp();
         _popupGfx.item.AlignToScreen(msScreen.AlignmentMode);
         _popupGfx.title = node.name;

@@ -22,7 +22,6 @@ public class msSceneController : MonoBehaviour
     public event Action onReloadScene;
     public Favorite currentFavoriteNode { get; set; }
     public IEveClientController Eve { get { return _eve; } }
-    public Base currentNode { get { return _currentNode; } }
     public IEnumerable<IBaseMVController> MVControllers { get { return _mvcList; } }
     public IEnumerable<syvelinIGui3dBaseController> Rows { get { return _rows; } }
 
