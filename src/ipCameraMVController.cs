@@ -42,10 +42,11 @@ public class ipCameraMVController : IBaseMVController {
         }
     }
     bool popUpisClose = true;
+    // Kept so that Destroy can take it off the scene controller again.
+    System.Action _onReloadScene;
 
     /// <summary>
-    /// msSceneController is optional in the signature, yet it is dereferenced below to hook
-    /// onReloadScene, so a null here throws.
+    /// msSceneController is optional; without it no reload handler is hooked.
     /// </summary>
     public ipCameraMVController(IPCamera ipCameraNode, IEveClientController eve, syvelinIGui3dEveIPCameraProController ipCameraGfx, ResourcesManager m_resources, msSceneController msSceneController = null)
     {
@@ -60,9 +61,7 @@ public class ipCameraMVController : IBaseMVController {
         // Applies the current mode first so the tile matches before any change event arrives.
         onChangeEditMode(msUtility.editMode);
         msUtility.onChangeEditMode += onChangeEditMode;
-        // This anonymous handler is never removed in Destroy, so it keeps this controller
-        // reachable for as long as the scene controller lives.
-        msSceneController.onReloadScene += delegate
+        _onReloadScene = delegate
         {
             if (!msScreen.IsForced)
             {
@@ -77,6 +76,10 @@ public class ipCameraMVController : IBaseMVController {
                 GameObject.Destroy(_popupGfx.item.gameObject);
             }
         };
+        if (msSceneController != null)
+        {
+            msSceneController.onReloadScene += _onReloadScene;
+        }
         if (_ipCameraNode != null && _ipCameraGfx != null)
         {
 
@@ -185,6 +188,10 @@ public class ipCameraMVController : IBaseMVController {
     public void Destroy()
     {
         msUtility.onChangeEditMode -= onChangeEditMode;
+        if (_msSceneController != null)
+        {
+            _msSceneController.onReloadScene -= _onReloadScene;
+        }
 
         if (_ipCameraNode != null)
         {

@@ -242,12 +242,14 @@ public class irrigationMVController : IBaseMVController {
     syvelinIGui3dRowGardenProController createRowGarden(GardenModel model) {
         syvelinIGui3dRowGardenProController row = msFactory.CreateRowGarden("_gardenRow");
         Dictionary<string, string> zones = new Dictionary<string, string>();
+        // The row's zone indexes follow this list, not zonesList, which may hold a reference twice.
+        List<syvelin.Eden.SceneGraph.Switch> zoneSwitches = new List<syvelin.Eden.SceneGraph.Switch>();
         foreach (syvelin.Eden.SceneGraph.Switch s in _irrigationNode.zonesList){
-            // The first Switch wins for a duplicated reference, so row indexes can drift from
-            // zonesList positions once a duplicate exists.
+            // The first Switch wins for a duplicated reference.
             if (!zones.ContainsKey(s.reference))
             {
                 zones.Add(s.reference, s.name);
+                zoneSwitches.Add(s);
             }
         }
 
@@ -264,11 +266,10 @@ public class irrigationMVController : IBaseMVController {
 
         row.onZoneChange = delegate(syvelinIGui3dRowGardenProController senders)
         {
-            // Here selectedZone indexes zonesList directly; an index outside it shows the zone as
-            // off.
-            if (senders.selectedZone >= 0 && _irrigationNode.zonesList.Count > senders.selectedZone)
+            // An index outside the row's zones shows the zone as off.
+            if (senders.selectedZone >= 0 && zoneSwitches.Count > senders.selectedZone)
             {
-                senders.manualState = (_irrigationNode.zonesList[senders.selectedZone].value == 1 ? true : false);
+                senders.manualState = (zoneSwitches[senders.selectedZone].value == 1 ? true : false);
             }
             else {
                 senders.manualState = false;
@@ -277,17 +278,17 @@ public class irrigationMVController : IBaseMVController {
 
         row.onManualStateStateChange += delegate(syvelinIGui3dRowGardenProController senders)
         {
-            if (senders.selectedZone >= 0 && _irrigationNode.zonesList.Count > senders.selectedZone)
+            if (senders.selectedZone >= 0 && zoneSwitches.Count > senders.selectedZone)
             {
                 // A manual toggle writes 1 or 0 to the zone Switch, and its Model change is then
                 // dispatched to the controller by onZoneValueChangeCallback.
-                _irrigationNode.zonesList[senders.selectedZone].SetValue((senders.manualState ? (byte)1 : (byte)0));
+                zoneSwitches[senders.selectedZone].SetValue((senders.manualState ? (byte)1 : (byte)0));
             } 
         };
 
-        if (row.selectedZone >= 0 && _irrigationNode.zonesList.Count > row.selectedZone)
+        if (row.selectedZone >= 0 && zoneSwitches.Count > row.selectedZone)
         {
-            row.manualState = (_irrigationNode.zonesList[row.selectedZone].value == 1 ? true : false);
+            row.manualState = (zoneSwitches[row.selectedZone].value == 1 ? true : false);
         }
         else
         {

@@ -61,14 +61,17 @@ class mapTemplateMVController : IBaseMVController
         m_resourcesManager = resourcesManager;
 
         // This is the container's own first icon, not a component's. It is handed unchanged to
-        // every rgbLightMVController built below.
-        tmpIcon = node.icons[0];
+        // every rgbLightMVController built below; a container without icons hands on null.
+        if (node != null && node.icons.Count > 0)
+        {
+            tmpIcon = node.icons[0];
+        }
 
         if (_node != null && baseGfx != null)
         {
             // The handler is subscribed before ComputeGuiBehaviour runs, so any callback raised
-            // during that first computation reaches it. Destroy removes this subscription and the
-            // onOpenSelected one.
+            // during that first computation reaches it. Destroy removes this subscription, the
+            // onOpenSelected one and the ShowComponent one.
             _node.onGuiBehaviourChangeCallback += onGuiBehaviourChangeCallback;
             _node.ComputeGuiBehaviour();
 
@@ -120,6 +123,10 @@ class mapTemplateMVController : IBaseMVController
         {
             _node.onGuiBehaviourChangeCallback -= onGuiBehaviourChangeCallback;
             _node.onOpenSelected -= OpenMapTemplateFromDelegate;
+            if (_node.ShowComponent != null)
+            {
+                _node.ShowComponent.onValueChangeCallback -= onShowComponentValueChangeCallback;
+            }
         }
 
         Clean();
@@ -921,6 +928,7 @@ class mapTemplateMVController : IBaseMVController
                         }
 
                         syvelin.Console.WriteLine("exception on CreateGfxComponent [Web]: " + e.Message);
+                        baseGfx = msFactory.CreateErrorRow();
                     }                        
                     break;
                 }   

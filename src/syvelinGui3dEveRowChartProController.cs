@@ -200,7 +200,7 @@ public class syvelinGui3dEveRowChartProController
                     Vector3 size = _baseItem.item.size;
                     _chartButton.item.size = msUtility.CalculateComponentSize(size.x, 1);
                     _chartButton.item.gameObject.transform.localPosition =
-                        new Vector3(size.x - _chartButton.item.size.x, -size.y / 2 + _chartButton.item.size.y / 2, _baseItem.item.transform.localPosition.z - 0.001f);
+                        new Vector3(size.x - _chartButton.item.size.x, -size.y / 2 + _chartButton.item.size.y / 2, -0.001f);
                     _chartButton.item.mesh.scale = msUtility.CalculateScale(_chartButton.item.size, 0.75f);
 
                     _chartButton.item.mesh.Update();
@@ -221,7 +221,7 @@ public class syvelinGui3dEveRowChartProController
 
                     _chartButton.item.size = size;
                     // Button has the row's size here, so both x and y offsets come out as 0.
-                    _chartButton.item.gameObject.transform.localPosition = new Vector3((size.x - _chartButton.item.size.x) / 2, -(size.y - _chartButton.item.size.y) / 2, _baseItem.item.transform.localPosition.z - 0.001f);
+                    _chartButton.item.gameObject.transform.localPosition = new Vector3((size.x - _chartButton.item.size.x) / 2, -(size.y - _chartButton.item.size.y) / 2, -0.001f);
                     _chartButton.item.mesh.scale = msUtility.CalculateScale(_chartButton.item.size, 0.75f);
 
                     _chartButton.item.mesh.Update();

@@ -59,5 +59,12 @@ public class IPCameraTests
         Scene mapScene = new Scene { isGuiMapStyle = true };
         view = Start.View(mapScene, camera(EComponentGuiViewMode.Compact));
         Assert.False(Start.Row<syvelinGui3dEveIPCameraProController>(view).isInteractive);
+
+        // The scene controller is optional.
+        syvelinIGui3dEveIPCameraProController bare = msFactory.CreateIPCamera("bare");
+        IPCamera node = camera(EComponentGuiViewMode.Compact);
+        mapScene.AddChild(node);
+        new ipCameraMVController(node, view.Eve, bare, new syvelin.Unity.ResourcesManager());
+        Assert.True(MediaStreamManager.streams.ContainsKey(bare));
     }
 }

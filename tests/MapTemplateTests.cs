@@ -78,6 +78,9 @@ public class MapTemplateTests
         MapTemplate node = map();
         Dimmer bare = component<Dimmer>(node, "bareDimmer", 1);
         component<Switch>(node, "mismatch", 2).eType = EType.Lock;
+        component<Switch>(node, "webMismatch", 2).eType = EType.Web;
+        // A container without icons of its own is still built.
+        node.icons.Clear();
         component<IPCamera>(node, "camera", 1);
         node.Components[0].position.x = 130;
         node.Components[0].icons[0].size.w = 3;
@@ -91,8 +94,8 @@ public class MapTemplateTests
         Assert.Equal(node.Components.Count - 1, gfx.items.Count);
         Assert.Equal(new Vector3(30, 30), gfx.items[0].item.transform.localPosition);
         Assert.Equal(new Vector3(3, 1), gfx.items[0].item.size);
-        Assert.IsType<syvelinGui3dEveErrorRowProController>(gfx.items[gfx.items.Count - 1]);
-        Assert.Equal("bareDimmer", ((syvelinGui3dEveRowProController)gfx.items[gfx.items.Count - 2]).text.text);
+        Assert.Equal(2, gfx.items.Skip(gfx.items.Count - 2).OfType<syvelinGui3dEveErrorRowProController>().Count());
+        Assert.Equal("bareDimmer", ((syvelinGui3dEveRowProController)gfx.items[gfx.items.Count - 3]).text.text);
         Assert.Single(gfx.items.OfType<syvelinGui3dEveRowWidgetDimmerProController>());
         Assert.All(gfx.items, x => Assert.Equal(syvelinGui3dItem.EVisualStyle.IconStyle, x.item.eVisualStyle));
     }
