@@ -39,8 +39,8 @@ public class irrigationMVController : IBaseMVController {
         }
     }
 
-    public irrigationMVController(Irrigation infoNode, IEveClientController eve, syvelinIGui3dEveIrrigationRowProController irrigationGfx, msSceneController msSceneController = null) {
-        _irrigationNode = infoNode;
+    public irrigationMVController(Irrigation irrigationNode, IEveClientController eve, syvelinIGui3dEveIrrigationRowProController irrigationGfx, msSceneController msSceneController = null) {
+        _irrigationNode = irrigationNode;
         _eve = eve;
         _irrigationGfx = irrigationGfx;
         _msSceneController = msSceneController;
@@ -257,32 +257,32 @@ public class irrigationMVController : IBaseMVController {
         IconModel icon = IconModel.DeleteIcon;
         icon.IconTextureColor = UnityEngine.Color.white;
         icon.IconSelectedTextureColor = UnityEngine.Color.white;
-        row.onDeleteClicked = delegate(syvelinIGui3dRowGardenProController senders)
+        row.onDeleteClicked = delegate(syvelinIGui3dRowGardenProController sender)
         {
-            _irrigationGfx.RemoveGardenRow(senders);
+            _irrigationGfx.RemoveGardenRow(sender);
         };
         // The last argument selects minute units when timingType is Minutes.
         row.SetData(model, model.duration == TimeSpan.Zero, (_irrigationNode.timingType == EIrrigationTimingType.Minutes));
 
-        row.onZoneChange = delegate(syvelinIGui3dRowGardenProController senders)
+        row.onZoneChange = delegate(syvelinIGui3dRowGardenProController sender)
         {
             // An index outside the row's zones shows the zone as off.
-            if (senders.selectedZone >= 0 && zoneSwitches.Count > senders.selectedZone)
+            if (sender.selectedZone >= 0 && zoneSwitches.Count > sender.selectedZone)
             {
-                senders.manualState = (zoneSwitches[senders.selectedZone].value == 1 ? true : false);
+                sender.manualState = (zoneSwitches[sender.selectedZone].value == 1 ? true : false);
             }
             else {
-                senders.manualState = false;
+                sender.manualState = false;
             }
         };
 
-        row.onManualStateStateChange += delegate(syvelinIGui3dRowGardenProController senders)
+        row.onManualStateStateChange += delegate(syvelinIGui3dRowGardenProController sender)
         {
-            if (senders.selectedZone >= 0 && zoneSwitches.Count > senders.selectedZone)
+            if (sender.selectedZone >= 0 && zoneSwitches.Count > sender.selectedZone)
             {
                 // A manual toggle writes 1 or 0 to the zone Switch, and its Model change is then
                 // dispatched to the controller by onZoneValueChangeCallback.
-                zoneSwitches[senders.selectedZone].SetValue((senders.manualState ? (byte)1 : (byte)0));
+                zoneSwitches[sender.selectedZone].SetValue((sender.manualState ? (byte)1 : (byte)0));
             } 
         };
 

@@ -49,7 +49,7 @@ class mapTemplateMVController : IBaseMVController
     msSceneController _msSceneController = null;
     syvelin.Unity.ResourcesManager m_resourcesManager;
 
-    syvelin.Eden.SceneGraph.Icon tmpIcon;
+    syvelin.Eden.SceneGraph.Icon containerIcon;
 
     public mapTemplateMVController(MapTemplate node, syvelin.Eden.IEveClientController eve, syvelinIGui3dEveMapTemplateProController baseGfx, syvelin.Unity.ResourcesManager resourcesManager, msSceneController msSceneController = null)
     {
@@ -64,7 +64,7 @@ class mapTemplateMVController : IBaseMVController
         // every rgbLightMVController built below; a container without icons hands on null.
         if (node != null && node.icons.Count > 0)
         {
-            tmpIcon = node.icons[0];
+            containerIcon = node.icons[0];
         }
 
         if (_node != null && baseGfx != null)
@@ -214,36 +214,36 @@ class mapTemplateMVController : IBaseMVController
             {
                 case EType.Combo:
                 {
-                    syvelinIGui3dEveRowDropDownProController comboRower = null;
+                    syvelinIGui3dEveRowDropDownProController comboRow = null;
                     try
                     {
                         // The combo row gets no icon here; the comboMVController also receives the
                         // resources manager and scene controller.
-                        comboRower = msFactory.CreateDropDown(node.name);
+                        comboRow = msFactory.CreateDropDown(node.name);
                         // Every row on the map is built with ignoreOptions set, as each case below
                         // repeats.
-                        comboRower.baseItemRow.ignoreOptions = true;
+                        comboRow.baseItemRow.ignoreOptions = true;
                         syvelin.Eden.SceneGraph.Combo combo = (syvelin.Eden.SceneGraph.Combo)node;                        
-                        comboRower.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorB;
-                        comboRower.baseItemRow.isMapStyle = true;
-                        comboRower.baseItemRow.withoutBackground = node.disableCircle;
+                        comboRow.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorB;
+                        comboRow.baseItemRow.isMapStyle = true;
+                        comboRow.baseItemRow.withoutBackground = node.disableCircle;
 
-                        comboRower.text.text = node.name;
-                        comboRower.text.Update();
+                        comboRow.text.text = node.name;
+                        comboRow.text.Update();
 
-                        baseGfx = comboRower;
+                        baseGfx = comboRow;
 
-                        comboMVController comboMVC = new comboMVController(combo, _eve, comboRower, m_resources, _msSceneController, true);
+                        comboMVController comboMVC = new comboMVController(combo, _eve, comboRow, m_resources, _msSceneController, true);
                         mvcList.Add(comboMVC);                        
                     }
                     catch (Exception e)
                     {
                         // The partly built row is destroyed before the error row replaces it, so a
                         // failed component leaves no orphan GameObject from this case.
-                        if (comboRower != null)
+                        if (comboRow != null)
                         {
-                            GameObject.Destroy(comboRower.item.gameObject);
-                            comboRower = null;
+                            GameObject.Destroy(comboRow.item.gameObject);
+                            comboRow = null;
                         }
 
                         syvelin.Console.WriteLine("exception on CreateGfxComponent [Combo]: " + e.Message);
@@ -338,29 +338,29 @@ class mapTemplateMVController : IBaseMVController
                 }
                 case EType.Info:
                 {
-                    syvelinIGui3dEveRowInfoProController infoColortRow = null;
+                    syvelinIGui3dEveRowInfoProController infoRow = null;
                     try
                     {
-                        infoColortRow = msFactory.CreateInfo(node.name);
+                        infoRow = msFactory.CreateInfo(node.name);
                         Info info = (Info)node;
-                        infoColortRow.baseItemRow.ignoreOptions = true;
-                        infoColortRow.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorB;
-                        infoColortRow.baseItemRow.isMapStyle = true;
-                        infoColortRow.baseItemRow.withoutBackground = node.disableCircle;
-                        infoColortRow.text.text = node.name;
-                        infoColortRow.text.Update();
+                        infoRow.baseItemRow.ignoreOptions = true;
+                        infoRow.item.mesh.color = syvelin.Unity.Gui.System.skin.eveBackgroundColorB;
+                        infoRow.baseItemRow.isMapStyle = true;
+                        infoRow.baseItemRow.withoutBackground = node.disableCircle;
+                        infoRow.text.text = node.name;
+                        infoRow.text.Update();
 
-                        infoMVController infoMVC = new infoMVController(info, _eve, infoColortRow);
+                        infoMVController infoMVC = new infoMVController(info, _eve, infoRow);
                         mvcList.Add(infoMVC);
 
-                        baseGfx = infoColortRow;
+                        baseGfx = infoRow;
                     }
                     catch (Exception e)
                     {
-                        if (infoColortRow != null)
+                        if (infoRow != null)
                         {
-                            GameObject.Destroy(infoColortRow.item.gameObject);
-                            infoColortRow = null;
+                            GameObject.Destroy(infoRow.item.gameObject);
+                            infoRow = null;
                         }
 
                         syvelin.Console.WriteLine("exception on CreateGfxComponent [Info]: " + e.Message);
@@ -739,28 +739,28 @@ class mapTemplateMVController : IBaseMVController
                     {
                         switchController = msFactory.CreateSwitch(node.name);
                         switchController.baseItemRow.ignoreOptions = true;
-                        Switch switchR = (Switch)node;
+                        Switch switchNode = (Switch)node;
 
                         IconModel iconOn1 = new IconModel();
                         IconModel iconOff0 = new IconModel();
                         // Each switch state gets its own single-state icon: icons[0] for the first
                         // argument of SetIcon and icons[1] for the second. The unused second slot
                         // of each IconModel is given a null texture and Color.clear.
-                        Texture2D sourceOn1 = m_resources.GetTexture2D(switchR.icons[0].srcId);
-                        Texture2D sourceOff0 = m_resources.GetTexture2D(switchR.icons[1].srcId);
-                        Vector3 sizeOn1 = new Vector3(switchR.icons[0].textureTransform.size[0], switchR.icons[0].textureTransform.size[1]);
-                        Vector3 offsetOn1 = new Vector3(switchR.icons[0].textureTransform.offset[0], switchR.icons[0].textureTransform.offset[1]);
-                        Vector3 sizeOff0 = new Vector3(switchR.icons[1].textureTransform.size[0], switchR.icons[1].textureTransform.size[1]);
-                        Vector3 offsetOff0 = new Vector3(switchR.icons[1].textureTransform.offset[0], switchR.icons[1].textureTransform.offset[1]);
+                        Texture2D sourceOn1 = m_resources.GetTexture2D(switchNode.icons[0].srcId);
+                        Texture2D sourceOff0 = m_resources.GetTexture2D(switchNode.icons[1].srcId);
+                        Vector3 sizeOn1 = new Vector3(switchNode.icons[0].textureTransform.size[0], switchNode.icons[0].textureTransform.size[1]);
+                        Vector3 offsetOn1 = new Vector3(switchNode.icons[0].textureTransform.offset[0], switchNode.icons[0].textureTransform.offset[1]);
+                        Vector3 sizeOff0 = new Vector3(switchNode.icons[1].textureTransform.size[0], switchNode.icons[1].textureTransform.size[1]);
+                        Vector3 offsetOff0 = new Vector3(switchNode.icons[1].textureTransform.offset[0], switchNode.icons[1].textureTransform.offset[1]);
                         Color32 color0 = Color.white;
                         Color32 color1 = syvelin.Unity.Gui.System.skin.selectionColor;
-                        if (switchR.icons[0].enableColors)
+                        if (switchNode.icons[0].enableColors)
                         {
-                            color0 = new Color32(switchR.icons[0].color.r, switchR.icons[0].color.g, switchR.icons[0].color.b, switchR.icons[0].color.a);
+                            color0 = new Color32(switchNode.icons[0].color.r, switchNode.icons[0].color.g, switchNode.icons[0].color.b, switchNode.icons[0].color.a);
                         }
-                        if (switchR.icons[1].enableColors)
+                        if (switchNode.icons[1].enableColors)
                         {
-                            color1 = new Color32(switchR.icons[1].color.r, switchR.icons[1].color.g, switchR.icons[1].color.b, switchR.icons[1].color.a);
+                            color1 = new Color32(switchNode.icons[1].color.r, switchNode.icons[1].color.g, switchNode.icons[1].color.b, switchNode.icons[1].color.a);
                         }
                         iconOn1.Init(sourceOn1, sizeOn1, offsetOn1, color0, null, Vector3.one, Vector3.zero, Color.clear);
                         iconOff0.Init(sourceOff0, sizeOff0, offsetOff0, color1, null, Vector3.one, Vector3.zero, Color.clear);
@@ -772,7 +772,7 @@ class mapTemplateMVController : IBaseMVController
                         switchController.text.text = node.name;
                         switchController.text.Update();
 
-                        switchMVController switchMVC = new switchMVController(switchR, _eve, switchController);
+                        switchMVController switchMVC = new switchMVController(switchNode, _eve, switchController);
                         mvcList.Add(switchMVC);
 
                         baseGfx = switchController;
@@ -846,16 +846,16 @@ class mapTemplateMVController : IBaseMVController
                     {
                         browserController = msFactory.CreateBrowser(node.name);
                         browserController.baseItemRow.ignoreOptions = true;
-                        syvelin.Eden.SceneGraph.Browser webControl = (syvelin.Eden.SceneGraph.Browser)node;
+                        syvelin.Eden.SceneGraph.Browser browser = (syvelin.Eden.SceneGraph.Browser)node;
 
                         IconModel icon = new IconModel();
-                        Texture2D source = m_resources.GetTexture2D(webControl.icons[0].srcId);
-                        Vector3 size = new Vector3(webControl.icons[0].textureTransform.size[0], webControl.icons[0].textureTransform.size[1]);
-                        Vector3 offset = new Vector3(webControl.icons[0].textureTransform.offset[0], webControl.icons[0].textureTransform.offset[1]);
+                        Texture2D source = m_resources.GetTexture2D(browser.icons[0].srcId);
+                        Vector3 size = new Vector3(browser.icons[0].textureTransform.size[0], browser.icons[0].textureTransform.size[1]);
+                        Vector3 offset = new Vector3(browser.icons[0].textureTransform.offset[0], browser.icons[0].textureTransform.offset[1]);
                         Color32 color = Color.white;
-                        if (webControl.icons[0].enableColors)
+                        if (browser.icons[0].enableColors)
                         {
-                            color = new Color32(webControl.icons[0].color.r, webControl.icons[0].color.g, webControl.icons[0].color.b, webControl.icons[0].color.a);
+                            color = new Color32(browser.icons[0].color.r, browser.icons[0].color.g, browser.icons[0].color.b, browser.icons[0].color.a);
                         }
                         icon.Init(source, size, offset, color, null, Vector2.zero, Vector2.zero, Color.clear);
                     
@@ -866,7 +866,7 @@ class mapTemplateMVController : IBaseMVController
                         browserController.text.text = node.name;
                         browserController.text.Update();
 
-                        browserMVController browserMVC = new browserMVController(webControl, _eve, browserController);
+                        browserMVController browserMVC = new browserMVController(browser, _eve, browserController);
                         mvcList.Add(browserMVC);
 
                         baseGfx = browserController;
@@ -1126,7 +1126,7 @@ class mapTemplateMVController : IBaseMVController
 
                         // Besides its own node, the RGB controller receives the container's first
                         // icon captured in the constructor.
-                        rgbLightMVController rgbLightMVC = new rgbLightMVController(rgbLight, _eve, rgbControl, m_resources, tmpIcon, true);
+                        rgbLightMVController rgbLightMVC = new rgbLightMVController(rgbLight, _eve, rgbControl, m_resources, containerIcon, true);
                         mvcList.Add(rgbLightMVC);
 
                         baseGfx = rgbControl;
