@@ -26,7 +26,7 @@ public class infoColorMVController : IBaseMVController
 
 	public syvelinIGui3dBaseController baseGfx
 	{
-		get { return _infoColorGfx as syvelinIGui3dBaseController; }
+		get { return _infoColorGfx; }
 	}
 
 	public string referenceID

@@ -26,7 +26,7 @@ public class infoMVController : IBaseMVController
 
 	public syvelinIGui3dBaseController baseGfx
 	{
-		get { return _infoGfx as syvelinIGui3dBaseController; }
+		get { return _infoGfx; }
 	}
 
 	public string referenceID

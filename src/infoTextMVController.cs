@@ -26,7 +26,7 @@ public class infoTextMVController : IBaseMVController
 
 	public syvelinIGui3dBaseController baseGfx
 	{
-		get { return _infoTextGfx as syvelinIGui3dBaseController; }
+		get { return _infoTextGfx; }
 	}
 
 	public string referenceID

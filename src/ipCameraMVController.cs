@@ -100,7 +100,7 @@ public class ipCameraMVController : IBaseMVController {
                 IconModel iconModel = new IconModel();
                 Texture2D texture = m_resources.GetTexture2D(_ipCameraNode.icons[0].srcId);
                 Vector3 iconTextureSize = new Vector3(_ipCameraNode.icons[0].textureTransform.size[0], _ipCameraNode.icons[0].textureTransform.size[1]);
-                Vector3 iconTextureOffset = new Vector3(_ipCameraNode.icons[0].textureTransform.offset[0], (_ipCameraNode.icons[0].textureTransform.offset[1]));
+                Vector3 iconTextureOffset = new Vector3(_ipCameraNode.icons[0].textureTransform.offset[0], _ipCameraNode.icons[0].textureTransform.offset[1]);
                 Color32 iconColor = Color.white;
                 Color32 iconTextureTransformColor = syvelin.Unity.Gui.System.skin.selectionColor;
                 if (_ipCameraNode.icons[0].enableColors)

@@ -162,10 +162,10 @@ public class irrigationMVController : IBaseMVController {
                                 String zone = garden.zones.Keys.ToList()[garden.selectedZone];
                                 // First() throws on no match rather than returning null, so the
                                 // null check below never catches a missing zone.
-                                Switch s = _irrigationNode.zonesList.Where((x) => x.reference == zone).ToList().First();
+                                Switch s = _irrigationNode.zonesList.Where((x) => x.reference == zone).First();
                                 if (s != null)
                                 {
-                                    garden.manualState = (s.value == 1 ? true : false);
+                                    garden.manualState = s.value == 1;
                                 }
                             }
                             catch (System.Exception ex)
@@ -269,7 +269,7 @@ public class irrigationMVController : IBaseMVController {
             // An index outside the row's zones shows the zone as off.
             if (sender.selectedZone >= 0 && zoneSwitches.Count > sender.selectedZone)
             {
-                sender.manualState = (zoneSwitches[sender.selectedZone].value == 1 ? true : false);
+                sender.manualState = zoneSwitches[sender.selectedZone].value == 1;
             }
             else {
                 sender.manualState = false;
@@ -288,7 +288,7 @@ public class irrigationMVController : IBaseMVController {
 
         if (row.selectedZone >= 0 && zoneSwitches.Count > row.selectedZone)
         {
-            row.manualState = (zoneSwitches[row.selectedZone].value == 1 ? true : false);
+            row.manualState = zoneSwitches[row.selectedZone].value == 1;
         }
         else
         {

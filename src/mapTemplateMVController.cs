@@ -26,7 +26,7 @@ class mapTemplateMVController : IBaseMVController
     }
     public syvelinIGui3dBaseController baseGfx
     {
-        get { return _baseGfx as syvelinIGui3dBaseController; }
+        get { return _baseGfx; }
     }
     /// <summary>
     /// Returns "-1" once Destroy has cleared the node, or if none was given.
@@ -810,7 +810,7 @@ class mapTemplateMVController : IBaseMVController
                         {
                             color = new Color32(remoteScenario.icons[0].color.r, remoteScenario.icons[0].color.g, remoteScenario.icons[0].color.b, remoteScenario.icons[0].color.a);                        
                         }
-                        icon.Init(source, size, offset, color, null, Vector2.zero, Vector2.zero, new Color(0, 0, 0, 0));
+                        icon.Init(source, size, offset, color, null, Vector2.zero, Vector2.zero, Color.clear);
 
                         remScenarioController.SetIcon(icon);   
                     

@@ -158,16 +158,13 @@ public class syvelinGui3dEveRowBrowserProController
         _baseItem.item.onTransparencyCallback += onTransparencyChanged;
 
         // child			
-        const float x = 0;
-        const float y = 0;
         // Small negative z puts the button just in front of the row surface so it is not hidden
         // behind it.
         const float z = -0.001F;
-        Vector3 v = new Vector3(x, y, z);
         _browser = syvelin.Unity.Gui.System.CreateButton();
         // Parenting to the row makes the button move, scale and hide with it.
         _browser.item.gameObject.transform.parent = _baseItem.item.transform;
-        _browser.item.gameObject.transform.localPosition = new Vector3(_browser.item.gameObject.transform.localPosition.x, _browser.item.gameObject.transform.localPosition.y, v.z);
+        _browser.item.gameObject.transform.localPosition = new Vector3(_browser.item.gameObject.transform.localPosition.x, _browser.item.gameObject.transform.localPosition.y, z);
         _browser.text.text = "";
         _browser.item.mesh.Update();
         _browser.onGfxStateCallback += delegate (syvelinIGui3dButtonProController sender, syvelinGui3dButtonProController.EGfxState eState)
@@ -191,7 +188,7 @@ public class syvelinGui3dEveRowBrowserProController
                 }
             }            
         };
-        _zHeight = v.z;
+        _zHeight = z;
     }
     /// <summary>
     /// Only the base row is torn down; the button is a child of the row transform and goes with the

@@ -116,10 +116,7 @@ public class syvelinGui3dEveRowChartProController
         _baseItem.text.anchor = TextAnchor.MiddleLeft;
         _baseItem.item.mesh.textureSize = new Vector2(1f, 2f);
 
-        const float x = 0;
-        const float y = 0;
         const float z = -0.001F;
-        Vector3 v = new Vector3(x, y, z);
         _chartButton = syvelin.Unity.Gui.System.CreateButton();
         _chartButton.item.gameObject.transform.parent = _baseItem.item.transform;
         _chartButton.text.text = "";
@@ -146,7 +143,7 @@ public class syvelinGui3dEveRowChartProController
             }            
         };
 
-        _zHeight = v.z;
+        _zHeight = z;
     }
 
     public void onDestroy()

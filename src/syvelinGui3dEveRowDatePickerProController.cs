@@ -118,10 +118,7 @@ public class syvelinGui3dEveRowDatePickerProController
         _baseItem.text.anchor = TextAnchor.MiddleLeft;
         _baseItem.item.mesh.textureSize = new Vector2(1f, 2f);
 
-        const float x = 0;
-        const float y = 0;
         const float z = -0.001F;
-        Vector3 v = new Vector3(x, y, z);
         _datePickerButton = syvelin.Unity.Gui.System.CreateButton();
         _datePickerButton.item.gameObject.transform.parent = _baseItem.item.transform;
         _datePickerButton.text.text = "";
@@ -148,7 +145,7 @@ public class syvelinGui3dEveRowDatePickerProController
             }            
         };
 
-        _zHeight = v.z;
+        _zHeight = z;
     }
 
     public void onDestroy()
